@@ -525,11 +525,11 @@ public class Boss2 : MonoBehaviour,IStateObject
     //reset position
     public void ResetToInitialState()
     {
-        m_Item.ChangeHeight(0.0f);
         // Both resets start at screen point 2 in CHECKSCREEN; m_Timer -1 adds one extra second
         // before the first screen check ends.
         m_CurrentPoint = m_Points[2];
         transform.position = m_CurrentPoint.transform.position;
+        m_Item.ChangeHeight(0.0f);
         m_CurrentState = Boss2State.BOSS2_CHECKSCREEN;
         m_CurrentScreen = 0;
         m_Path = null;
@@ -540,6 +540,7 @@ public class Boss2 : MonoBehaviour,IStateObject
         m_ServerDestroyedID = -1;
         m_FirstServerHit = true;
         m_DizzyIcon.DeActivate();
+        GetComponent<BossVisionCone>().enabled = true;
         m_CutsceneServerHit.SetPlaybackTime(0.0f);
         m_CutsceneServerHit.Stop();
         m_CutsceneServerHitAfterDizzy.SetPlaybackTime(0.0f);
@@ -567,6 +568,7 @@ public class Boss2 : MonoBehaviour,IStateObject
         m_ServerDestroyedID = -1;
         m_FirstServerHit = true;
         m_DizzyIcon.DeActivate();
+        GetComponent<BossVisionCone>().enabled = true;
         m_CutsceneServerHit.SetPlaybackTime(0.0f);
         m_CutsceneServerHit.Stop();
         m_CutsceneServerHitAfterDizzy.SetPlaybackTime(0.0f);

@@ -123,7 +123,7 @@ public class BossVisionCone : MonoBehaviour,IStateObject
         // Boss angle 0 looks down (-y); the -forward axis makes angles turn clockwise, so 180
         // looks up.
         Quaternion rot = Quaternion.AngleAxis(m_Boss.GetAngle(), -Vector3.forward);
-        Vector2 dir = rot * (Vector3)-Vector2.up;
+        Vector2 dir = rot * (Vector3)(-Vector2.up);
         
 		// The cone apex is moved m_Offset along the facing, so the radius is measured from that
 		// apex and not from the boss.
