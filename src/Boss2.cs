@@ -159,6 +159,7 @@ public class Boss2 : MonoBehaviour,IStateObject
 	{
 		m_CurrentState = Boss2State.BOSS2_DIZZY;
         m_Timer = 0.0f;
+        m_Path = null;
         SetAnimation("Hit_000");
         // The stun loop starts only once the hit clip completes, through OnHitAnimationEnd.
         GetComponent<tk2dAnimatedSprite>().animationCompleteDelegate = OnHitAnimationEnd;

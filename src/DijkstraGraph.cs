@@ -30,8 +30,12 @@ public class DijkstraGraph
         while(toVisit.Count != 0)
         {
             // Picks the nearest unvisited point; unreached points (-1) are left, so once only
-            // those remain this yields null.
+            // those remain this yields null and the search is over.
             GraphPoint current = MinimumPositive(ref toVisit);
+            if (current == null)
+            {
+                break;
+            }
             toVisit.Remove(current);
 
             foreach (GraphPoint neighbour in current.m_Neighbours)

@@ -144,6 +144,15 @@ public class LevelTests
         Assert.Equal("2", m_Level.ScreensOn());
         Assert.True(m_Level.m_Cone.enabled);
         Assert.False(m_Level.IsShown("Pop_Dizzy"));
+
+        // Knocked out on the way to the next screen, the boss stops there.
+        RunUntil(State.BOSS2_GOTOSCREEN);
+        m_Level.Wait(0.2f);
+        KnockOut();
+        Vector3 stunned = Boss.transform.position;
+        m_Level.Wait(1);
+        Assert.Equal(stunned, Boss.transform.position);
+        Assert.Equal("Stun_000", Clip());
     }
 
     [Fact]
@@ -210,6 +219,7 @@ public class LevelTests
         m_Level.m_Player.transform.position = new Vector3(600, 900, 0);
         m_Level.Frame();
         Assert.True(m_Level.IsShown("Pop_GameOver"));
+        KnockOut();
         m_Level.Command("reset");
         Assert.False(m_Level.IsShown("Pop_GameOver"));
         Assert.False(m_Level.IsShown("VisionConeBoss2"));
@@ -233,8 +243,10 @@ public class LevelTests
     public void ShortestPathCostsTheSquaredLengthOfItsLinks(int start, int end, int[] expected)
     {
         // From 1 to 3, the straight link is as long as the two through 2, but costs twice as much.
-        Boss2Path path = new DijkstraGraph().ComputePath(ref m_Level.m_Points, m_Level.m_Points[start], m_Level.m_Points[end]);
-        Assert.Equal(expected, path.m_Points.Select(point => Array.IndexOf(m_Level.m_Points, point)));
+        // A point with no links is left unreached.
+        GraphPoint[] points = m_Level.m_Points.Append(new GameObject("Point_Unlinked").AddComponent<GraphPoint>()).ToArray();
+        Boss2Path path = new DijkstraGraph().ComputePath(ref points, points[start], points[end]);
+        Assert.Equal(expected, path.m_Points.Select(point => Array.IndexOf(points, point)));
     }
 
     [Theory]
