@@ -105,7 +105,7 @@ public class BossVisionCone : MonoBehaviour,IStateObject
     {
         // Uses Time.deltaTime, not the TimeManager, so the countdown runs although the game was
         // paused on detection.
-        if (!m_GameManager.m_IsGameOverDisplayed() && m_GameOverTimer >= 0.0f)
+        if (!m_GameManager.IsGameOverDisplayed() && m_GameOverTimer >= 0.0f)
         {
             m_GameOverTimer += Time.deltaTime;
             if (m_GameOverTimer >= GameParameters.Params.m_VCDelayBeforeGameOver)

@@ -16,7 +16,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public bool m_IsGameOverDisplayed()
+    public bool IsGameOverDisplayed()
     {
         return m_GUIManager.m_DisplayedScreen == GUIManager.GUIType.GameOverGUI;
     }
