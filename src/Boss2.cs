@@ -357,7 +357,7 @@ public class Boss2 : MonoBehaviour,IStateObject
     }
 	
 	/// <summary>
-	/// Public entry, presumably for cutscene events, that resumes watching without resetting
+	/// Public entry for cutscene events: resumes watching without resetting
 	/// m_Timer.
 	/// </summary>
 	public void Boss2CheckScreen()
